@@ -1,0 +1,8 @@
+using System;
+public class LogProxy
+{
+    /// <summary>
+    /// Shared log hook, Unity's Debug.Log by default; callers can reassign it to redirect logging.
+    /// </summary>
+    public static Action<object> Log = UnityEngine.Debug.Log;
+}
