@@ -32,14 +32,14 @@ namespace SDK_SPACE
             platformTag = pPTag;
             signStr = "";
             // Only sets the flag; listeners are told by LoginSuccess.
-            isLoginSucceed = true;
+            IsLoginSucceed = true;
         }
 
         //接受用户验证成功通知
         public void LoginSuccess(){
             // Skipped when nothing has subscribed.
-            if( onAuthorize != null ){
-                onAuthorize();
+            if( OnAuthorize != null ){
+                OnAuthorize();
             }
         }
 
@@ -53,7 +53,7 @@ namespace SDK_SPACE
         public void EditorLogin(string uid = "test", string ext = "", string pID = "1", string pPTag = "1")
         {
             // Fields are set before onAuthorize fires, so handlers read the new account.
-            Login(uid); 
+            Login(uid, ext, pID, pPTag); 
             LoginSuccess();
         }
        #region 登出和切换账户
@@ -63,9 +63,9 @@ namespace SDK_SPACE
         /// <param name="msg"></param>
         public void LoginOutSuccess(string msg = "")
         {
-            if (onLoginOutSuccess != null)
+            if (OnLoginOutSuccess != null)
             {
-                onLoginOutSuccess();
+                OnLoginOutSuccess();
             }
         }
         /// <summary>

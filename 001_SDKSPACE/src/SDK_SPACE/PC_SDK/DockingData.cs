@@ -25,12 +25,12 @@ namespace SDK_SPACE.PC_SDK
         /// </summary>
         public FNLoginData(string json)
         {
-            fnpid = SDKUtils.GetJsonValue(json, "fnpid");
-            fnpidraw = SDKUtils.GetJsonValue(json, "fnpidraw");
-            fngid = SDKUtils.GetJsonValue(json, "fngid");
-            client = SDKUtils.GetJsonValue(json, "client");
-            uid = SDKUtils.GetJsonValue(json, "uid");
-            name = SDKUtils.GetJsonValue(json,"name");
+            fnpid = SDK_SPACE.SDKUtils.GetJsonValue(json, "fnpid");
+            fnpidraw = SDK_SPACE.SDKUtils.GetJsonValue(json, "fnpidraw");
+            fngid = SDK_SPACE.SDKUtils.GetJsonValue(json, "fngid");
+            client = SDK_SPACE.SDKUtils.GetJsonValue(json, "client");
+            uid = SDK_SPACE.SDKUtils.GetJsonValue(json, "uid");
+            name = SDK_SPACE.SDKUtils.GetJsonValue(json,"name");
             ext = GetExt(json);
             // Strips every backslash so an escaped object such as {\"a\":1} becomes {"a":1}. A
             // backslash that belongs inside a value is lost too.

@@ -148,7 +148,7 @@ namespace SDK_SPACE.PC_SDK
         {
             if (!CommandLineArgs())
             {
-                gamecoreCB(SDK.SDKCallback.Forbidden, null);//禁止自动登录，转发提示给Lua
+                gamecoreCB(SDKCallback.Forbidden, null);//禁止自动登录，转发提示给Lua
             }
         }
 

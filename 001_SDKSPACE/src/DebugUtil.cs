@@ -1,5 +1,5 @@
 using System;
-public class LogProxy
+public class DebugUtil
 {
     /// <summary>
     /// Shared log hook, Unity's Debug.Log by default; callers can reassign it to redirect logging.
