@@ -8,9 +8,9 @@ using UnityEngine;
 public class UpdateResController : IUpdateInfo
 {
     public string message { get; private set; }
-    public WWW CurWWW { get; private set; }
-    public float UnpackingProcess { get; private set; }
-    public bool IsEnd { get; private set; }
+    public WWW CurWWW;
+    public float UnpackingProcess;
+    public bool IsEnd;
 
     static string VersionFile
     {

@@ -88,6 +88,11 @@ namespace SDK_SPACE
         public void InitiOSSDK()
         {
             DebugUtil.Log("unity dcxb : ios sdk setup receiver");
+            // Native iOS code sends its replies to this object by name, so it survives scene loads.
+            GameObject obj = new GameObject();
+            obj.name = "iOSSDKReceiver";
+            GameObject.DontDestroyOnLoad(obj);
+            NGUITools.AddMissingComponent<iOSSDKReceiver>(obj);
         }
 
         public void Login()

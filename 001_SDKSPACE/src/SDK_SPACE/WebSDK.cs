@@ -14,10 +14,17 @@ namespace SDK_SPACE
     public class WebSDK : SDK
     {
         /// <summary>
-        /// Stays zero in this class: nothing shown assigns it, so Initialize and Request see an
-        /// unready context.
+        /// Set by Initialize from DockingPlugin.CreateDocking; until then Request sees an unready
+        /// context.
         /// </summary>
         private static nint m_pContext = IntPtr.Zero;
+
+        /// <summary>
+        /// Passes each bridge reply on to OnResponse; kept in a static field so the collector can't
+        /// take it while native code holds it.
+        /// </summary>
+        private static DockingPlugin.ResponseFunc responseFunc = (nRespID, nRetCode, nReqID, nResponseType, szInfo, len, szInfo2) =>
+            OnResponse(nRespID, nRetCode, nReqID, nResponseType, System.Runtime.InteropServices.Marshal.PtrToStringUTF8(szInfo, (int)len), len, szInfo2);
         private static DockingMessageQueue sMessageQueue = new DockingMessageQueue();
         public static nint Context
         {
@@ -117,6 +124,7 @@ namespace SDK_SPACE
             if (IntPtr.Zero != m_pContext) { return true; }
 
             string curLoginInfo = string.Format("{{'cid':'{0}','fnpidraw':'{1}','fnpid':'{2}','fnppid':'{3}','uid':'{4}','fngid':'{5}'}}", curLogin.cid, curLogin.fnpidraw, curLogin.fnpid, curLogin.fnppid, curLogin.uid, curLogin.fngid);
+            m_pContext = DockingPlugin.CreateDocking(responseFunc, curLoginInfo);
             Debug("Docking Params:" + curLoginInfo + ", " + (m_pContext != IntPtr.Zero));
             return (m_pContext != IntPtr.Zero);
         }

@@ -66,7 +66,25 @@ namespace SDK_SPACE.PC_SDK
         /// <param name="cb"></param>
         public static void InitPCSDK(Action<SDKCallback, object> cb)
         {
+            gamecoreCB = cb;
+
+            GameObject go = new GameObject("DockingReceiver");
+            DockingReceiver receiver = go.AddComponent<DockingReceiver>();
+            UnityEngine.Object.DontDestroyOnLoad(go);
+
+            receiver.StartCoroutine(SDK_SPACE.SDKUtils.ReadFromWWW(() =>
+            {
+                string config = string.Format("{{'channelSy':'{0}','platformId':'{1}','client_id':'{2}','game':'{3}'}}",
+                    PCConfig.ChannelSyValue, PCConfig.PlatformIdValue, PCConfig.ClientIdValue, PCConfig.GAMENAME);
+                Debug("Docking Params:" + config);
+                Context = DockingPlugin.CreateDocking(responseFunc, config);
+            }));
         }
+
+        /// <summary>
+        /// Kept in a static field so the collector can't take the delegate while native code holds it.
+        /// </summary>
+        private static DockingPlugin.ResponseFunc responseFunc = OnResponse;
 
         public static void OnResponse(int nRespID, int nRetCode, int nReqID, int nResponseType, IntPtr szInfo, UInt32 len, string szInfo2)
         {
@@ -99,6 +117,9 @@ namespace SDK_SPACE.PC_SDK
                 }
 
                 structMessage.nResponseType = nResponseType;
+                structMessage.strInfo = jbStr;
+                structMessage.nLength = len;
+                structMessage.strInfo2 = szInfo2;
 
                 // Handling is deferred: OnMessage runs for this message only when HandleQueue is
                 // called later, not inside this call.
