@@ -246,13 +246,15 @@ public class ApmManagerTests : EngineTest
     public void SendCodePostsTheRecord()
     {
         server.Handler = request => Reply.Text("1");
+        SDK_SPACE.SDK.deviceInfo = "Pixel|phone|14|460|wifi";
         ApmManager.Inst.SendCode(ApmCode.ServerLoginFailed, "timeout");
         RunUntil(() => Logged("Apm提交成功"));
 
         Request post = server.Requests.Single();
         Assert.Equal(("POST", "/api/apm/APP_ID"), (post.Method, post.Target));
         Assert.Contains("&code=1008&code_msg=timeout&", post.Body);
-        Assert.Contains("&game_version=1.0.0.0&", post.Body);
+        Assert.Contains("&device=phone&device_name=Pixel&game_version=1.0.0.0&", post.Body);
+        Assert.EndsWith("&os_version=14&Mno=ANDROID&Nm=wifi", post.Body);
     }
 
     [Fact]

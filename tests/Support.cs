@@ -25,6 +25,8 @@ public abstract class EngineTest : IDisposable
         SDK.OnLoginCancel = null;
         SDK.IsLoginSucceed = false;
         SDK.suid = "0";
+        SDK.deviceInfo = null;
+        SDK.serverId = "1";
         Application.logMessageReceived += OnLog;
     }
 
