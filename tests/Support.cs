@@ -18,6 +18,7 @@ public abstract class EngineTest : IDisposable
     protected EngineTest()
     {
         Engine.Clear();
+        Engine.frameTime = 1f / 30f;
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA", dataDir);
         Environment.SetEnvironmentVariable("UNITY_WWW_BASE", "http://127.0.0.1:9/");
         SDK.OnAuthorize = null;

@@ -63,6 +63,8 @@ namespace UnityEngine
         }
     }
 
+    // As in Unity, a particle system comes with its renderer.
+    [RequireComponent(typeof(Renderer))]
     public class ParticleSystem : Component
     {
         private Particle[] alive = new Particle[0];

@@ -24,9 +24,9 @@ namespace core
 		void Start () {
 			renderer.material.mainTextureScale  = new Vector2(1.0f/column,1.0f/row);
 			frameAmount = row * column;
-			// The column term uses row and integer division already floors, so frame 3 of a 2x2
+			// Integer division already floors, so frame 3 of a 2x2
 			// sheet gives offset (0.5, 0).
-			renderer.material.mainTextureOffset = new Vector2(uvIndex % row * xOffset,1- (1+ Mathf.Round(uvIndex/column)) * yOffset  );
+			renderer.material.mainTextureOffset = new Vector2(uvIndex % column * xOffset,1- (1+ Mathf.Round(uvIndex/column)) * yOffset  );
 		}
 		
 		void Update () {
@@ -41,11 +41,11 @@ namespace core
 				uvIndex ++;
 				if(loop){
 					uvIndex = uvIndex%frameAmount;
-					renderer.material.mainTextureOffset = new Vector2(uvIndex % row * xOffset,1- (1+ Mathf.Round(uvIndex/column)) * yOffset  );
+					renderer.material.mainTextureOffset = new Vector2(uvIndex % column * xOffset,1- (1+ Mathf.Round(uvIndex/column)) * yOffset  );
 				}else if( uvIndex < frameAmount) 
 				{
 					uvIndex = uvIndex%frameAmount;
-					renderer.material.mainTextureOffset = new Vector2(uvIndex % row * xOffset,1- (1+ Mathf.Round(uvIndex/column)) * yOffset );
+					renderer.material.mainTextureOffset = new Vector2(uvIndex % column * xOffset,1- (1+ Mathf.Round(uvIndex/column)) * yOffset );
 				}
 			}
 		}

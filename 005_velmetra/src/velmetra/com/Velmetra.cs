@@ -92,7 +92,8 @@ namespace velmetra.com
             }
             else
             {
-                _onlineLogString = _onlineLogString + "*" + localStr;
+                _onlineLogString = PublicDataVo.Instance.roleLevel + "_" +
+                                   TimeStampUtils.GetTimeStamp() + "*" + localStr;
             }
 
 
