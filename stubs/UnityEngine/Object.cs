@@ -52,10 +52,9 @@ namespace UnityEngine
             Destroy(obj);
         }
 
-        // The stand-in never loads another scene, so every object already stays; the call only checks its argument.
+        // The stand-in never loads another scene, so every object already stays.
         public static void DontDestroyOnLoad(Object target)
         {
-            if (target == null) throw new ArgumentNullException("target");
         }
     }
 
@@ -202,11 +201,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return gameObject.GetComponentsInChildren<T>();
         }
 
         public void SendMessage(string methodName, object value = null)

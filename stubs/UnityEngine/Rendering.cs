@@ -100,11 +100,7 @@ namespace UnityEngine
         }
     }
 
-    public class Collider : Component
-    {
-    }
-
-    public class BoxCollider : Collider
+    public class BoxCollider : Component
     {
         public Vector3 size { get; set; }
     }

@@ -52,7 +52,7 @@ namespace SDK_SPACE
         /// <param name="pPTag">P P tag.</param>
         public void EditorLogin(string uid = "test", string ext = "", string pID = "1", string pPTag = "1")
         {
-            // Fields are set before onAuthorize fires, so handlers read the new account.
+            // Fields are set before OnAuthorize fires, so handlers read the new account.
             Login(uid, ext, pID, pPTag); 
             LoginSuccess();
         }
