@@ -40,7 +40,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in live)
             {
                 foreach (Coroutine c in b.coroutines.ToList())
-                    if (!b.destroyed && b.gameObject.activeInHierarchy && c.Ready && !Step(b, c)) b.coroutines.Remove(c);
+                    if (!b.destroyed && b.gameObject.activeInHierarchy && c.Ready && !Step(c)) b.coroutines.Remove(c);
             }
             foreach (Invocation i in invokes.ToList())
             {
@@ -67,7 +67,7 @@ namespace UnityEngine
         }
 
         // Runs the coroutine to its next yield; false once it has ended. Exceptions are logged, as the engine does.
-        internal static bool Step(MonoBehaviour owner, Coroutine c)
+        internal static bool Step(Coroutine c)
         {
             try
             {

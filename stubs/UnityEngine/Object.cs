@@ -230,7 +230,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             Coroutine c = new Coroutine(routine);
-            if (Engine.Step(this, c)) coroutines.Add(c);
+            if (Engine.Step(c)) coroutines.Add(c);
             return c;
         }
 
