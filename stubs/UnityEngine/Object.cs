@@ -148,13 +148,8 @@ namespace UnityEngine
                 if (child.gameObject.activeSelf) child.gameObject.Collect(found);
         }
 
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null);
-        }
-
         // Calls the named method, private ones included, on every behaviour of the object.
-        public void SendMessage(string methodName, object value)
+        public void SendMessage(string methodName, object value = null)
         {
             bool received = false;
             foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
