@@ -149,6 +149,9 @@ public class PcSdkTests : EngineTest
         Assert.Equal("", SDK_SPACE.SDKUtils.GetJsonValue("{\"name\":\"n\"}", "uid"));
         Assert.Equal("3", SDK_SPACE.SDKUtils.GetWWWValue("?username=a&server=3", "server"));
         Assert.Equal("", SDK_SPACE.SDKUtils.GetWWWValue("username=a", "server"));
+        Assert.Equal("Nick", new SDKLoginData("name=Nick&username=alice7&server=2").name);
+        Assert.Equal("", new SDKLoginData("username=alice7&server=2&uid=40").name);
+        Assert.Equal("a", new SDKLoginData("http://host/page?username=a&server=3").username);
 
         SDKLoginData web = new SDKLoginData("username=a&time=1&flag=f&server=3&name=n&uid=9&fnpid=2");
         Assert.Equal("username=a,time=1,flag=f,cm=,server=3,platform_id=,cid=,fnpidraw=,fnpid=2,fnppid=,fngid=,uid=9,name=n", web.ToString());

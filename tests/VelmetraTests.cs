@@ -106,15 +106,24 @@ public class VelmetraTests : EngineTest
     public void AnalyticsLogsCarryTheMd5FlagOfTheirJsonData()
     {
         sdk.UserLoginLog(Answer);
+        sdk.OpenGameLog(Answer);
+        sdk.OpenLoginViewLog(Answer);
+        sdk.UserServerLoginLog("g1", "s1", Answer);
         sdk.UserCreateRoleLog("3", "hero", Answer);
-        RunUntil(() => replies.Count == 2);
+        sdk.RoleLevelLog("4", Answer);
+        RunUntil(() => replies.Count == 6);
 
-        string[] login = Sent("/user_login.php").Split(new[] { "?time=", "&flag=", "&data=", "&comeFrom=" }, StringSplitOptions.None);
-        string hash = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(login[3] + login[1] + "YOUR_SIGN_KEY"))).ToLowerInvariant();
-        Assert.Equal(hash, login[2]);
-        Assert.Contains("\"sdkVersion\":\"2.0.1\"", login[3]);
+        foreach (string path in new[] { "/user_login.php", "/activity_open.php", "/activity_before_login.php", "/user_server_login.php", "/user_create_role.php", "/role_level.php" })
+        {
+            string[] log = Sent(path).Split(new[] { "?time=", "&flag=", "&data=", "&comeFrom=" }, StringSplitOptions.None);
+            string hash = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(log[3] + log[1] + "YOUR_SIGN_KEY"))).ToLowerInvariant();
+            Assert.Equal(hash, log[2].Substring(0, 32));
+        }
+        Assert.Contains("\"sdkVersion\":\"2.0.1\"", Sent("/user_login.php"));
+        Assert.Contains("&gameId=g1&serverId=s1&data={", Sent("/user_server_login.php"));
         Assert.Contains("&roleName=hero&roleLevel=3&data={", Sent("/user_create_role.php"));
         Assert.Contains("\"roleLevel\":\"3\",", Sent("/user_create_role.php"));
+        Assert.Contains("&roleLevel=4&data={", Sent("/role_level.php"));
     }
 
     [Fact]

@@ -92,7 +92,7 @@ namespace SDK_SPACE {
 			string[] strs = url.Split('&');
 			foreach (string str in strs)
 			{
-				MatchCollection matches = Regex.Matches(str, "[?&]*" + key + "=(.+)");
+				MatchCollection matches = Regex.Matches(str, "(?:^|[?&])" + key + "=(.+)");
 				foreach (Match match in matches)
 					ss = match.Groups[1].Value;
 			}

@@ -491,10 +491,10 @@ namespace velmetra.com
         {
             string url = ConfigConst.UserServerLogUrl;
 
-            url = string.Format("{0}?{1}={2}", url, ConfigConst.TimeStampFieldName, PublicDataVo.Instance.time);
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
             PublicDataVo.Instance.gameId = gameId;
             PublicDataVo.Instance.serverId = serverId;
+            url = string.Format("{0}?{1}={2}", url, ConfigConst.TimeStampFieldName, PublicDataVo.Instance.time);
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.GameIDFieldName, gameId);
             url = string.Format("{0}&{1}={2}", url, ConfigConst.ServerIdFieldName, serverId);
             var jd = (JsonData) JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
@@ -518,10 +518,10 @@ namespace velmetra.com
         {
             string url = ConfigConst.UserCreateRoleLogUrl;
 
-            url = string.Format("{0}?{1}={2}", url, ConfigConst.TimeStampFieldName, PublicDataVo.Instance.time);
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
             PublicDataVo.Instance.roleName = roleName;
             PublicDataVo.Instance.roleLevel = roleLevel;
+            url = string.Format("{0}?{1}={2}", url, ConfigConst.TimeStampFieldName, PublicDataVo.Instance.time);
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.RoleNameFieldName, roleName);
             url = string.Format("{0}&{1}={2}", url, ConfigConst.RoleLevelFieldName, roleLevel);
             var jd = (JsonData) JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
@@ -544,9 +544,9 @@ namespace velmetra.com
         {
             string url = ConfigConst.RoleLevelLogUrl;
 
+            PublicDataVo.Instance.roleLevel = roleLevel;
             url = string.Format("{0}?{1}={2}", url, ConfigConst.TimeStampFieldName, PublicDataVo.Instance.time);
             url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
-            PublicDataVo.Instance.roleLevel = roleLevel;
             url = string.Format("{0}&{1}={2}", url, ConfigConst.RoleLevelFieldName, roleLevel);
             var jd = (JsonData) JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
             url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, jd);
