@@ -95,6 +95,12 @@ public class PartsTests : EngineTest
         Assert.NotNull(GameObject.Find("dots"));
         RunFrames(1);
         Assert.Null(GameObject.Find("dots"));
+
+        GameObject again = new GameObject("dots");
+        for (int i = 0; i < 2; i++) new GameObject("dot" + i).transform.parent = again.transform;
+        again.AddComponent<Dot>();
+        RunFrames(3);
+        Assert.Equal("00", Lit());
     }
 
     [Fact]
@@ -123,18 +129,19 @@ public class PartsTests : EngineTest
     public void BillboardsFaceTheCameraAndKeepTheirOffsetOnItsSide()
     {
         BillBoardActor actor = new GameObject("actor").AddComponent<BillBoardActor>();
-        RunFrames(1);
-        Near(new Vector3(0, 0, 1), actor.transform.rotation * new Vector3(0, 0, 1));
-
-        GameObject eye = new GameObject("camera");
-        eye.AddComponent<Camera>();
-        eye.transform.position = new Vector3(10, 0, 10);
-        eye.transform.rotation = Quaternion.LookRotation(new Vector3(-1, 0, 0));
         GameObject foot = new GameObject("foot");
         foot.transform.position = new Vector3(0, 0, 10);
         BillBoardActionEx label = new GameObject("label").AddComponent<BillBoardActionEx>();
         label.transform.parent = foot.transform;
         label.offset = new Vector3(0, 1, -1);
+        RunFrames(1);
+        Near(new Vector3(0, 0, 1), actor.transform.rotation * new Vector3(0, 0, 1));
+        Assert.False(Logged("NullReferenceException"));
+
+        GameObject eye = new GameObject("camera");
+        eye.AddComponent<Camera>();
+        eye.transform.position = new Vector3(10, 0, 10);
+        eye.transform.rotation = Quaternion.LookRotation(new Vector3(-1, 0, 0));
         RunFrames(1);
 
         Near(new Vector3(-1, 0, 0), actor.transform.rotation * new Vector3(0, 0, 1));

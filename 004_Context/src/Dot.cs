@@ -7,6 +7,9 @@ public class Dot : MonoBehaviour
 	
 	void Awake()
 	{
+		Dots.RemoveAll (delegate(GameObject dot) {
+			return dot == null;
+		});
 		for (int i = 0; i < gameObject.transform.childCount; i++) {
 			Dots.Add (gameObject.transform.GetChild (i).gameObject);
 			gameObject.transform.GetChild (i).gameObject.SetActive (false);

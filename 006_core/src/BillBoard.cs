@@ -23,9 +23,8 @@ public class BillBoardActionEx : BillBoardActor
 	protected override void LateUpdate()
 	{
 		base.LateUpdate();
-		if (transform.parent != null)
+		if (transform.parent != null && Camera.main != null)
 		{
-			// Unlike the base class, this reads Camera.main without a null check.
 			var pos = Camera.main.transform.position;
 			var foot = transform.parent.position;
 			

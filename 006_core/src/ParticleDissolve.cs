@@ -28,10 +28,10 @@ public class ParticleDissolve : InSightBehaviour
 	{
 		if(mMaterial!=null && ptSystem != null)
 		{
-			ptSystem.GetParticles(particles);
+			int count = ptSystem.GetParticles(particles);
 			// Only the first particle drives the whole material, and a near-zero start lifetime is
 			// skipped to avoid dividing by it.
-			if(Math.Abs(particles[0].startLifetime) > 0.01) {
+			if(count > 0 && Math.Abs(particles[0].startLifetime) > 0.01) {
 				// Threshold runs from 0.2 at birth to 1.2 at death; half-way through life gives
 				// 0.7.
 				float ds = 1.2f- particles[0].lifetime/particles[0].startLifetime;
