@@ -83,7 +83,7 @@ public class PcSdkTests : EngineTest
         PCSDK.LogRoleLevel("7", "2");
         RunFrames(1);
         Assert.Contains("|LOGIN_TAG|OnMessage Start:, nRequestID=4, nResponseID=1, strInfo=System.Byte[], strInfo2=open_game, nLength=86", Logs);
-        Assert.Contains(Logs, l => l.StartsWith("|LOGIN_TAG|Request int nReqID=4, string szInfo1=role_level_change, string szInfo2={\"eventname\":\"role_level_change\",\"eventkey\":\"level\",\"eventval\":\"7\",\"uid\":\"u5\",\"server\":\"1\""));
+        Assert.Contains(Logs, l => l.StartsWith("|LOGIN_TAG|Request int nReqID=4, string szInfo1=role_level_change, string szInfo2={\"eventname\":\"role_level_change\",\"eventkey\":\"level\",\"eventval\":\"7\",\"uid\":\"u5\",\"server\":\"2\""));
     }
 
     [Fact]

@@ -30,6 +30,9 @@ public class WebSdkTests : EngineTest
         Assert.Contains("Application.ExternalEval ClosePlaceholder();", Logs);
         Assert.NotEqual(IntPtr.Zero, WebSDK.Context);
         Assert.Contains(Logs, l => l.Contains("OnResponse Start:, int nRespID=1, int nRetCode=0, int nReqID=4") && l.Contains("\"eventname\":\"logined\"") && l.EndsWith("string szInfo2=logined"));
+
+        WebSDK.LogEnterGame("r7", "hero", "5", "3", "S3");
+        Assert.Contains(Logs, l => l.Contains("\"roleId\":\"r7\",\"roleName\":\"hero\",\"uid\":\"a\""));
     }
 
     [Fact]

@@ -63,7 +63,7 @@ public class ApmManager : MonoBehaviour
         TryGetDevInfo();
         int logTime = (int)Math.Truncate(DateTime.UtcNow.Subtract(new DateTime(1970, 1, 1)).TotalSeconds);
         return string.Format ("server_id={0}&uid={1}&log_time={2}&code={3}&code_msg={4}&did={5}&device={6}&device_name={7}&game_version={8}&os={9}&os_version={10}&Mno={11}&Nm={12}",
-            SDK_SPACE.SDK.serverId, SDK_SPACE.SDK.suid, logTime, (int) code, msg, did, device_type, device, Driver.VersionShow, os, os_version, mno, nm);
+            SDK_SPACE.SDK.serverId, SDK_SPACE.SDK.suid, logTime, (int) code, Uri.EscapeDataString(msg ?? ""), did, device_type, Uri.EscapeDataString(device ?? ""), Driver.VersionShow, os, os_version, mno, nm);
     }
 
     private WWWForm PostForm(ApmCode code, string msg = null)

@@ -44,7 +44,7 @@ namespace SDK_SPACE {
 		{
 			// Whole seconds since the Unix epoch, truncated toward zero, e.g. 1.9 seconds after
 			// epoch gives "1".
-			return Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString(System.Globalization.CultureInfo.InvariantCulture);
+			return ((long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString(System.Globalization.CultureInfo.InvariantCulture);
 		}
 		
 		public static IEnumerator ReadFromWWW(Action callback)
@@ -68,6 +68,7 @@ namespace SDK_SPACE {
             matches = Regex.Matches(www.text, @"{client_id:(.+?)}");
 			foreach (Match match in matches)
                 PCConfig.ClientIdValue = match.Groups[1].Value;
+			www.Dispose ();
 			
 			// Invoked after parsing whether or not the file was found or matched anything.
 			if (callback != null)

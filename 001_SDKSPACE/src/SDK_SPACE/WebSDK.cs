@@ -294,17 +294,15 @@ namespace SDK_SPACE
         }
         public static void LogCreateRole(string roleId, string roleName, string serverId, string serverName)
         {
-            Request((int)enumRequestID.RequestID_Log, "create_role", string.Format("{{\"eventname\":\"create_role\",\"eventkey\":\"role\",\"eventval\":\"{0}\",\"uid\":\"{1}\",\"server\":\"{2}\",\"screen\":\"{3}\"}}", roleName, Inst.curLogin.username, serverId, screenTxt));
+            Request((int)enumRequestID.RequestID_Log, "create_role", string.Format("{{\"eventname\":\"create_role\",\"eventkey\":\"role\",\"eventval\":\"{0}\",\"uid\":\"{1}\",\"server\":\"{2}\",\"screen\":\"{3}\"}}", JsStringEscape(roleName), Inst.curLogin.username, serverId, screenTxt));
         }
         public static void LogEnterGame(string roleId, string roleName, string roleLevel, string serverId, string serverName)
         {
-            // Placeholders are filled positionally: roleId gets the username and uid gets
-            // roleName.
-            Request((int)enumRequestID.RequestID_Log, "ShareEnterGameLog", string.Format("{{\"eventname\":\"ShareEnterGameLog\",\"eventkey\":\"role\",\"eventval\":\"{0}\",\"roleId\":\"{1}\",\"roleName\":\"{2}\",\"uid\":\"{3}\",\"serverName\":\"{4}\", \"roleLevel\":\"{5}\",\"serverId\":\"{6}\"}}", roleName, Inst.curLogin.username, roleName, roleId, serverName, roleLevel, serverId));
+            Request((int)enumRequestID.RequestID_Log, "ShareEnterGameLog", string.Format("{{\"eventname\":\"ShareEnterGameLog\",\"eventkey\":\"role\",\"eventval\":\"{0}\",\"roleId\":\"{1}\",\"roleName\":\"{2}\",\"uid\":\"{3}\",\"serverName\":\"{4}\", \"roleLevel\":\"{5}\",\"serverId\":\"{6}\"}}", JsStringEscape(roleName), roleId, JsStringEscape(roleName), Inst.curLogin.username, serverName, roleLevel, serverId));
         }
         public static void LogRoleLevel(string roleLevel, string serverId)
         {
-            Request((int)enumRequestID.RequestID_Log, "role_level_change", string.Format("{{\"eventname\":\"role_level_change\",\"eventkey\":\"level\",\"eventval\":\"{0}\",\"uid\":\"{1}\",\"server\":\"{2}\",\"screen\":\"{3}\"}}", roleLevel, Inst.curLogin.username, SDK.serverId, screenTxt));
+            Request((int)enumRequestID.RequestID_Log, "role_level_change", string.Format("{{\"eventname\":\"role_level_change\",\"eventkey\":\"level\",\"eventval\":\"{0}\",\"uid\":\"{1}\",\"server\":\"{2}\",\"screen\":\"{3}\"}}", roleLevel, Inst.curLogin.username, serverId, screenTxt));
         }
         public static void LogOnline(string onlineState)
         {

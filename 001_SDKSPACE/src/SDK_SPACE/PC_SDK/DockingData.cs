@@ -48,16 +48,18 @@ namespace SDK_SPACE.PC_SDK
             int extt = json.IndexOf("ext");
             if (extt < 0) return "";
 
-            // From the match onward, the cut runs from the first "{" to the first "}" inclusive.
-            // For example, ..."ext":{"a":1}} gives {"a":1}. An object nested inside ext ends the
-            // cut at its own closing brace.
+            // From the match onward, the cut runs from the first "{" to its matching "}" inclusive.
+            // For example, ..."ext":{"a":{"b":1}}} gives {"a":{"b":1}}.
             json = json.Substring(extt);
             int st = json.IndexOf("{");
             if (st < 0) return "";
 
             json = json.Substring(st);
 
-            int ed = json.IndexOf("}") + 1;
+            int ed = 0, depth = 0;
+            do
+                depth += json[ed] == '{' ? 1 : json[ed] == '}' ? -1 : 0;
+            while (++ed < json.Length && depth > 0);
             if (ed < 0) return "";
 
             json = json.Substring(0, ed);

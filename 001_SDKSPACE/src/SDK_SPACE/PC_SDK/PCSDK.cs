@@ -401,7 +401,7 @@ namespace SDK_SPACE.PC_SDK
         public static void LogCreateRole(string roleId, string roleName, string serverId, string serverName)
         {
             Request(4, "create_role", string.Format("{{\"eventname\":\"create_role\",\"eventkey\":\"role\",\"eventval\":\"{0}\",\"uid\":\"{1}\",\"server\":\"{2}\",\"screen\":\"{3}\"}}",
-                roleName, CurLoginData.uid, serverId, screenTxt));
+                roleName.Replace("\\", "\\\\").Replace("\"", "\\\""), CurLoginData.uid, serverId, screenTxt));
         }
 
         public static void LogEnterGame(string roleId, string roleName, string roleLevel, string serverId, string serverName)
@@ -411,7 +411,7 @@ namespace SDK_SPACE.PC_SDK
         public static void LogRoleLevel(string roleLevel, string serverId)
         {
             Request(4, "role_level_change", string.Format("{{\"eventname\":\"role_level_change\",\"eventkey\":\"level\",\"eventval\":\"{0}\",\"uid\":\"{1}\",\"server\":\"{2}\",\"screen\":\"{3}\"}}",
-                roleLevel, CurLoginData.uid, SDK.serverId, screenTxt));
+                roleLevel, CurLoginData.uid, serverId, screenTxt));
         }
 
         public static void LogOnline(string onlineState)
