@@ -89,17 +89,17 @@ public class VelmetraTests : EngineTest
         sdk.QrClear(vo, Answer);
         RunUntil(() => replies.Count == 2);
         Assert.Equal("/u/?_a=hzQrLogin&client_id=&Qauth=q42&response_type=token&redirect_uri=http://redirect.gamesdk.example&comeFrom=4", Sent("/u/?_a=hzQrLogin"));
-        Assert.Equal("/u/?=hzQrClear&Qauth=Qauth=q42&comeFrom=4", Sent("/u/?=hzQrClear"));
+        Assert.Equal("/u/?=hzQrClear&Qauth=q42&comeFrom=4", Sent("/u/?=hzQrClear"));
     }
 
     [Fact]
-    public void AFailedRequestIsLoggedAndNotHandedOn()
+    public void AFailedRequestIsLoggedAndHandedOnAsNull()
     {
         server.Handler = request => new Reply(500, new byte[0]);
         sdk.AutoLogin(null, Answer);
         RunUntil(() => Logged("error is :500"));
         Assert.Equal("/service/user/auto_login/", server.Requests.Last().Target);
-        Assert.Empty(replies);
+        Assert.Equal(new string[] { null }, replies);
     }
 
     [Fact]
@@ -109,7 +109,7 @@ public class VelmetraTests : EngineTest
         sdk.OpenGameLog(Answer);
         sdk.OpenLoginViewLog(Answer);
         sdk.UserServerLoginLog("g1", "s1", Answer);
-        sdk.UserCreateRoleLog("3", "hero", Answer);
+        sdk.UserCreateRoleLog("3", "hero & co", Answer);
         sdk.RoleLevelLog("4", Answer);
         RunUntil(() => replies.Count == 6);
 
@@ -121,7 +121,9 @@ public class VelmetraTests : EngineTest
         }
         Assert.Contains("\"sdkVersion\":\"2.0.1\"", Sent("/user_login.php"));
         Assert.Contains("&gameId=g1&serverId=s1&data={", Sent("/user_server_login.php"));
-        Assert.Contains("&roleName=hero&roleLevel=3&data={", Sent("/user_create_role.php"));
+        string created = server.Requests.Single(r => r.Target.StartsWith("/user_create_role.php")).Target;
+        Assert.Contains("&roleName=hero%20%26%20co&roleLevel=3&data=%7B", created);
+        Assert.Contains("\"roleName\":\"hero & co\"", Uri.UnescapeDataString(created.Split("&data=")[1].Split('&')[0]));
         Assert.Contains("\"roleLevel\":\"3\",", Sent("/user_create_role.php"));
         Assert.Contains("&roleLevel=4&data={", Sent("/role_level.php"));
     }

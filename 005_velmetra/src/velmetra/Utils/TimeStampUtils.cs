@@ -11,7 +11,7 @@ namespace velmetra.Utils
 		/// </summary>
 		public static string GetTimeStamp()
 		{
-             return Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString(CultureInfo.InvariantCulture);
+             return ((long)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds).ToString(CultureInfo.InvariantCulture);
 		}
   }
 }

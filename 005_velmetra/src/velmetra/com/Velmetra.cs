@@ -365,7 +365,7 @@ namespace velmetra.com
 
             url = string.Format("{0}?{1}={2}", url, loginDataVo.QrClearValue,
                 loginDataVo.QrClearFiledName);
-            url = string.Format("{0}&{1}={2}", url, loginDataVo.QauthFiledName, loginDataVo.QauthValue);
+            url = string.Format("{0}&{1}", url, loginDataVo.QauthValue);
             url = string.Format("{0}&{1}={2}", url, ConfigConst.PlatFormFieldName, ConfigConst.PlatformPCId);
             if (_isDebug)
             {
@@ -429,7 +429,7 @@ namespace velmetra.com
             url = string.Format("{0}?{1}={2}", url, ConfigConst.TimeStampFieldName, PublicDataVo.Instance.time);
             url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
             var jd = (JsonData) JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, jd);
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd.ToString()));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.PlatFormFieldName, ConfigConst.PlatformPCId);
             if (_isDebug)
             {
@@ -450,7 +450,7 @@ namespace velmetra.com
             url = string.Format("{0}?{1}={2}", url, ConfigConst.TimeStampFieldName, PublicDataVo.Instance.time);
             url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
             var jd = (JsonData) JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, jd);
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd.ToString()));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.PlatFormFieldName, ConfigConst.PlatformPCId);
             if (_isDebug)
             {
@@ -471,7 +471,7 @@ namespace velmetra.com
             url = string.Format("{0}?{1}={2}", url, ConfigConst.TimeStampFieldName, PublicDataVo.Instance.time);
             url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
             var jd = (JsonData) JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, jd);
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd.ToString()));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.PlatFormFieldName, ConfigConst.PlatformPCId);
             if (_isDebug)
             {
@@ -498,7 +498,7 @@ namespace velmetra.com
             url = string.Format("{0}&{1}={2}", url, ConfigConst.GameIDFieldName, gameId);
             url = string.Format("{0}&{1}={2}", url, ConfigConst.ServerIdFieldName, serverId);
             var jd = (JsonData) JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, jd);
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd.ToString()));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.PlatFormFieldName, ConfigConst.PlatformPCId);
             if (_isDebug)
             {
@@ -522,10 +522,10 @@ namespace velmetra.com
             PublicDataVo.Instance.roleLevel = roleLevel;
             url = string.Format("{0}?{1}={2}", url, ConfigConst.TimeStampFieldName, PublicDataVo.Instance.time);
             url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.RoleNameFieldName, roleName);
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.RoleLevelFieldName, roleLevel);
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.RoleNameFieldName, EscapeQueryValue(roleName));
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.RoleLevelFieldName, EscapeQueryValue(roleLevel));
             var jd = (JsonData) JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, jd);
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd.ToString()));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.PlatFormFieldName, ConfigConst.PlatformPCId);
             if (_isDebug)
             {
@@ -547,9 +547,9 @@ namespace velmetra.com
             PublicDataVo.Instance.roleLevel = roleLevel;
             url = string.Format("{0}?{1}={2}", url, ConfigConst.TimeStampFieldName, PublicDataVo.Instance.time);
             url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.RoleLevelFieldName, roleLevel);
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.RoleLevelFieldName, EscapeQueryValue(roleLevel));
             var jd = (JsonData) JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, jd);
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd.ToString()));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.PlatFormFieldName, ConfigConst.PlatformPCId);
             if (_isDebug)
             {
@@ -567,7 +567,7 @@ namespace velmetra.com
             url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.OnlineStateFieldName, "1");
             var jd = (JsonData) JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, jd);
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd.ToString()));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.PlatFormFieldName, ConfigConst.PlatformPCId);
             if (_isDebug)
             {
@@ -592,6 +592,7 @@ namespace velmetra.com
             if (w.error != null)
             {
                 Debug.Log("error is :" + w.error);
+                callBack(null);
             }
             else
             {
@@ -664,7 +665,10 @@ namespace velmetra.com
             yield return w;
 
             if (w.error != null)
+            {
                 Debug.Log("error is:" + w.error);
+                callBack(null);
+            }
             else
                 callBack(w.text);
         }
