@@ -100,6 +100,12 @@ public class VelmetraTests : EngineTest
         RunUntil(() => Logged("error is :500"));
         Assert.Equal("/service/user/auto_login/", server.Requests.Last().Target);
         Assert.Equal(new string[] { null }, replies);
+
+        LoginDataVo vo = new LoginDataVo { CaptchaUrl = "https://api.gamesdk.example/captcha" };
+        sdk.UpdateVerifyCode(vo, texture => replies.Add("code " + texture));
+        sdk.QrCreate(vo, (texture, qauth) => replies.Add("qr " + texture + qauth));
+        RunUntil(() => replies.Count == 3);
+        Assert.Equal(new[] { "code ", "qr " }, replies.Skip(1).OrderBy(r => r));
     }
 
     [Fact]

@@ -610,6 +610,7 @@ namespace velmetra.com
             if (w.error != null)
             {
                 Debug.Log("error is :" + w.error);
+                callBack(null);
             }
             else
             {
@@ -631,6 +632,7 @@ namespace velmetra.com
             if (w.error != null)
             {
                 Debug.Log("error is :" + w.error);
+                callBack(null, null);
             }
             else
             {
