@@ -258,7 +258,7 @@ namespace SDK_SPACE
             Application.ExternalEval(string.Format("ShowKoutou(\"{0}\");", JsStringEscape(url)));
         }
 
-        private static string JsStringEscape(string value)
+        internal static string JsStringEscape(string value)
         {
             if (string.IsNullOrEmpty(value)) return string.Empty;
             StringBuilder sb = new StringBuilder(value.Length + 16);

@@ -401,7 +401,7 @@ namespace SDK_SPACE.PC_SDK
         public static void LogCreateRole(string roleId, string roleName, string serverId, string serverName)
         {
             Request(4, "create_role", string.Format("{{\"eventname\":\"create_role\",\"eventkey\":\"role\",\"eventval\":\"{0}\",\"uid\":\"{1}\",\"server\":\"{2}\",\"screen\":\"{3}\"}}",
-                roleName.Replace("\\", "\\\\").Replace("\"", "\\\""), CurLoginData.uid, serverId, screenTxt));
+                WebSDK.JsStringEscape(roleName), CurLoginData.uid, serverId, screenTxt));
         }
 
         public static void LogEnterGame(string roleId, string roleName, string roleLevel, string serverId, string serverName)
