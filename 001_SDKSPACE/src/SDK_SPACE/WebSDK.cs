@@ -17,7 +17,7 @@ namespace SDK_SPACE
         /// Set by Initialize from DockingPlugin.CreateDocking; until then Request sees an unready
         /// context.
         /// </summary>
-        private static nint m_pContext = IntPtr.Zero;
+        private static IntPtr m_pContext = IntPtr.Zero;
 
         /// <summary>
         /// Passes each bridge reply on to OnResponse; kept in a static field so the collector can't
@@ -26,7 +26,7 @@ namespace SDK_SPACE
         private static DockingPlugin.ResponseFunc responseFunc = (nRespID, nRetCode, nReqID, nResponseType, szInfo, len, szInfo2) =>
             OnResponse(nRespID, nRetCode, nReqID, nResponseType, System.Runtime.InteropServices.Marshal.PtrToStringUTF8(szInfo, (int)len), len, szInfo2);
         private static DockingMessageQueue sMessageQueue = new DockingMessageQueue();
-        public static nint Context
+        public static IntPtr Context
         {
             get
             {
@@ -101,7 +101,7 @@ namespace SDK_SPACE
 
             GameObject go = new GameObject();
             go.name = "WebReceiver";
-            WebReceiver WebDataRev = go.AddComponent<WebReceiver>();
+            go.AddComponent<WebReceiver>();
             UnityEngine.Object.DontDestroyOnLoad(go);
 
             gamecoreCB = cb;
@@ -186,8 +186,7 @@ namespace SDK_SPACE
             {
                 Debug(string.Format("Request {0} would fail, Warning: sdk not ready", nReqID));
             }
-            bool bRet = false;
-            bRet = DockingPlugin.Request(m_pContext, nReqID, szInfo1, szInfo2);
+            bool bRet = DockingPlugin.Request(m_pContext, nReqID, szInfo1, szInfo2);
             Debug(string.Format("Request int nReqID={0}, string szInfo1={1}, string szInfo2={2}, ret={3}", nReqID, szInfo1, szInfo2, bRet));
             return bRet;
         }

@@ -145,13 +145,13 @@ namespace SDK_SPACE.PC_SDK
 
             // Response ID 0 marks the SDK ready and starts the command-line login; ID 1 is
             // accepted but does nothing.
-            if (pMsg.nResponseID == 0)
+            if (pMsg.nResponseID == (int)enumResponseID.ResponseID_Ready)
             {
                 isSDKReady = true;
                 Debug("PC SDK ready to work");
                 SDKReady();
             }
-            else if (pMsg.nResponseID == 1)
+            else if (pMsg.nResponseID == (int)enumResponseID.ResponseID_Request)
             {
             }
 
@@ -162,7 +162,7 @@ namespace SDK_SPACE.PC_SDK
 
         public static void RequestUpdateVerifyCode()
         {
-            Request(1, "GetCaptcha", _captchaUrl);
+            Request((int)enumRequestID.RequestID_GetData, "GetCaptcha", _captchaUrl);
         }
 
         static void SDKReady()
@@ -375,12 +375,12 @@ namespace SDK_SPACE.PC_SDK
         {
             // All event reports use request ID 4; szInfo1 repeats the eventname, and the third
             // argument is the JSON payload.
-            Request(4, "open_game", string.Format("{{\"eventname\":\"open_game\",\"eventkey\":\"\",\"eventval\":\"\",\"uid\":\"\",\"server\":\"\",\"screen\":\"\"}}"));
+            Request((int)enumRequestID.RequestID_Log, "open_game", string.Format("{{\"eventname\":\"open_game\",\"eventkey\":\"\",\"eventval\":\"\",\"uid\":\"\",\"server\":\"\",\"screen\":\"\"}}"));
         }
 
         public static void LogOpenLogin()
         {
-            Request(4, "open_login", string.Format("{{\"eventname\":\"open_login\",\"eventkey\":\"\",\"eventval\":\"\",\"uid\":\"\",\"server\":\"\",\"screen\":\"\"}}"));
+            Request((int)enumRequestID.RequestID_Log, "open_login", string.Format("{{\"eventname\":\"open_login\",\"eventkey\":\"\",\"eventval\":\"\",\"uid\":\"\",\"server\":\"\",\"screen\":\"\"}}"));
         }
 
         /// <summary>
@@ -390,17 +390,17 @@ namespace SDK_SPACE.PC_SDK
         {
             // Reads CurLoginData.uid, so this must run only after LoginSuccess has set
             // CurLoginData; the same holds for the other Log methods that send a uid.
-            Request(4, "logined", string.Format("{{\"eventname\":\"logined\",\"eventkey\":\"\",\"eventval\":\"\",\"uid\":\"{0}\",\"server\":\"{1}\",\"screen\":\"{2}\"}}", CurLoginData.uid, SDK.serverId, screenTxt));
+            Request((int)enumRequestID.RequestID_Log, "logined", string.Format("{{\"eventname\":\"logined\",\"eventkey\":\"\",\"eventval\":\"\",\"uid\":\"{0}\",\"server\":\"{1}\",\"screen\":\"{2}\"}}", CurLoginData.uid, SDK.serverId, screenTxt));
         }
 
         public static void LogSelectServer(string roleLevel, string userName, string serverId)
         {
-            Request(4, "select_server", string.Format("{{\"eventname\":\"select_server\",\"eventkey\":\"\",\"eventval\":\"\",\"uid\":\"{0}\",\"server\":\"{1}\",\"screen\":\"{2}\"}}", CurLoginData.uid, serverId, screenTxt));
+            Request((int)enumRequestID.RequestID_Log, "select_server", string.Format("{{\"eventname\":\"select_server\",\"eventkey\":\"\",\"eventval\":\"\",\"uid\":\"{0}\",\"server\":\"{1}\",\"screen\":\"{2}\"}}", CurLoginData.uid, serverId, screenTxt));
         }
 
         public static void LogCreateRole(string roleId, string roleName, string serverId, string serverName)
         {
-            Request(4, "create_role", string.Format("{{\"eventname\":\"create_role\",\"eventkey\":\"role\",\"eventval\":\"{0}\",\"uid\":\"{1}\",\"server\":\"{2}\",\"screen\":\"{3}\"}}",
+            Request((int)enumRequestID.RequestID_Log, "create_role", string.Format("{{\"eventname\":\"create_role\",\"eventkey\":\"role\",\"eventval\":\"{0}\",\"uid\":\"{1}\",\"server\":\"{2}\",\"screen\":\"{3}\"}}",
                 WebSDK.JsStringEscape(roleName), CurLoginData.uid, serverId, screenTxt));
         }
 
@@ -410,13 +410,13 @@ namespace SDK_SPACE.PC_SDK
 
         public static void LogRoleLevel(string roleLevel, string serverId)
         {
-            Request(4, "role_level_change", string.Format("{{\"eventname\":\"role_level_change\",\"eventkey\":\"level\",\"eventval\":\"{0}\",\"uid\":\"{1}\",\"server\":\"{2}\",\"screen\":\"{3}\"}}",
+            Request((int)enumRequestID.RequestID_Log, "role_level_change", string.Format("{{\"eventname\":\"role_level_change\",\"eventkey\":\"level\",\"eventval\":\"{0}\",\"uid\":\"{1}\",\"server\":\"{2}\",\"screen\":\"{3}\"}}",
                 roleLevel, CurLoginData.uid, serverId, screenTxt));
         }
 
         public static void LogOnline(string onlineState)
         {
-            Request(4, "send_online", string.Format("{{\"eventname\":\"send_online\",\"eventkey\":\"online_status\",\"eventval\":\"{0}\",\"uid\":\"{1}\",\"server\":\"{2}\",\"screen\":\"{3}\"}}",
+            Request((int)enumRequestID.RequestID_Log, "send_online", string.Format("{{\"eventname\":\"send_online\",\"eventkey\":\"online_status\",\"eventval\":\"{0}\",\"uid\":\"{1}\",\"server\":\"{2}\",\"screen\":\"{3}\"}}",
                 onlineState, CurLoginData.uid, SDK.serverId, screenTxt));
         }
         #endregion
