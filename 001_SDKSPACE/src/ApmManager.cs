@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class RequestState
 {
-    private const int m_buffetSize = 1024;
+    private const int m_bufferSize = 1024;
 
     public StringBuilder m_requestData; //保存请求网页返回的数据
     public byte[] m_bufferRead;  //保存读取的数据
@@ -19,7 +19,7 @@ public class RequestState
     //构造函数
     public RequestState()
     {
-        m_bufferRead = new byte[m_buffetSize];
+        m_bufferRead = new byte[m_bufferSize];
         m_requestData = new StringBuilder("");
         m_request = null;
         m_streamResponse = null;
@@ -157,8 +157,7 @@ public class ApmManager : MonoBehaviour
             postStream.Close();
 
             //开始请求
-            IAsyncResult myIAsyncResult =
-                myHttpWebRequest.BeginGetResponse(new AsyncCallback(RespCallback), myRequestState);
+            myHttpWebRequest.BeginGetResponse(new AsyncCallback(RespCallback), myRequestState);
         }
         catch (Exception e)
         {
@@ -177,7 +176,7 @@ public class ApmManager : MonoBehaviour
             Stream responseStream = myRequestState.m_response.GetResponseStream();
             myRequestState.m_streamResponse = responseStream;
             //开始读取数据
-            IAsyncResult readIAsyncResult = responseStream.BeginRead(myRequestState.m_bufferRead, 0, 1024, new AsyncCallback(ReadCallBack), myRequestState);
+            responseStream.BeginRead(myRequestState.m_bufferRead, 0, 1024, new AsyncCallback(ReadCallBack), myRequestState);
         }
         catch(Exception e)
         {
@@ -203,7 +202,7 @@ public class ApmManager : MonoBehaviour
                 myRequestState.m_requestData.Append(str);
                 //开始读取从 responseStream的0位置起读取ReadBufferSize个字节
                 myRequestState.m_bufferRead = new byte[1024];
-                IAsyncResult asynchronousResult = responseStream.BeginRead(myRequestState.m_bufferRead, 0, 1024, new AsyncCallback(ReadCallBack), myRequestState);
+                responseStream.BeginRead(myRequestState.m_bufferRead, 0, 1024, new AsyncCallback(ReadCallBack), myRequestState);
             }
             else
             {
