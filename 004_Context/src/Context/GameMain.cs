@@ -55,7 +55,7 @@ namespace Context
 		
 		void SetupGame()
 		{			
-			string path = Driver.GetPath("sc/sc.bundle");
+			string path = Driver.GetPath(PathConst.SC_PATH);
 
 			Debug.Log("sc: " + path);
 					  
