@@ -428,8 +428,8 @@ namespace velmetra.com
 
             url = string.Format("{0}?{1}={2}", url, ConfigConst.TimeStampFieldName, PublicDataVo.Instance.time);
             url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
-            var jd = (JsonData) JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd.ToString()));
+            string jd = JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.PlatFormFieldName, ConfigConst.PlatformPCId);
             if (_isDebug)
             {
@@ -449,8 +449,8 @@ namespace velmetra.com
 
             url = string.Format("{0}?{1}={2}", url, ConfigConst.TimeStampFieldName, PublicDataVo.Instance.time);
             url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
-            var jd = (JsonData) JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd.ToString()));
+            string jd = JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.PlatFormFieldName, ConfigConst.PlatformPCId);
             if (_isDebug)
             {
@@ -470,8 +470,8 @@ namespace velmetra.com
 
             url = string.Format("{0}?{1}={2}", url, ConfigConst.TimeStampFieldName, PublicDataVo.Instance.time);
             url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
-            var jd = (JsonData) JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd.ToString()));
+            string jd = JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.PlatFormFieldName, ConfigConst.PlatformPCId);
             if (_isDebug)
             {
@@ -497,8 +497,8 @@ namespace velmetra.com
             url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.GameIDFieldName, gameId);
             url = string.Format("{0}&{1}={2}", url, ConfigConst.ServerIdFieldName, serverId);
-            var jd = (JsonData) JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd.ToString()));
+            string jd = JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.PlatFormFieldName, ConfigConst.PlatformPCId);
             if (_isDebug)
             {
@@ -524,8 +524,8 @@ namespace velmetra.com
             url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.RoleNameFieldName, EscapeQueryValue(roleName));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.RoleLevelFieldName, EscapeQueryValue(roleLevel));
-            var jd = (JsonData) JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd.ToString()));
+            string jd = JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.PlatFormFieldName, ConfigConst.PlatformPCId);
             if (_isDebug)
             {
@@ -548,8 +548,8 @@ namespace velmetra.com
             url = string.Format("{0}?{1}={2}", url, ConfigConst.TimeStampFieldName, PublicDataVo.Instance.time);
             url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.RoleLevelFieldName, EscapeQueryValue(roleLevel));
-            var jd = (JsonData) JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd.ToString()));
+            string jd = JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.PlatFormFieldName, ConfigConst.PlatformPCId);
             if (_isDebug)
             {
@@ -566,8 +566,8 @@ namespace velmetra.com
             url = string.Format("{0}?{1}={2}", url, ConfigConst.TimeStampFieldName, PublicDataVo.Instance.time);
             url = string.Format("{0}&{1}={2}", url, ConfigConst.FlagFieldName, Md5Utils.GetMd5Digest(SetPublicDataVoUtils.SetPublicDataVo()));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.OnlineStateFieldName, "1");
-            var jd = (JsonData) JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
-            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd.ToString()));
+            string jd = JsonMapper.ToJson(SetPublicDataVoUtils.SetPublicDataVo());
+            url = string.Format("{0}&{1}={2}", url, ConfigConst.DataFieldName, EscapeQueryValue(jd));
             url = string.Format("{0}&{1}={2}", url, ConfigConst.PlatFormFieldName, ConfigConst.PlatformPCId);
             if (_isDebug)
             {
