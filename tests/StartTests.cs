@@ -140,15 +140,15 @@ public class StartTests : EngineTest
     }
 
     [Fact]
-    public void AlterAndConfirmRunTheClickedButtonsCallbackAndHide()
+    public void AlertAndConfirmRunTheClickedButtonsCallbackAndHide()
     {
         UpdateLoadingPanel panel = NewPanel(new UpdateResController());
         GameObject alert = panel.transform.Find("Alert").gameObject;
         Assert.False(alert.activeInHierarchy);
         List<string> clicked = new List<string>();
 
-        panel.Alter("first", () => clicked.Add("first"));
-        panel.Alter("second", () => clicked.Add("second"));
+        panel.Alert("first", () => clicked.Add("first"));
+        panel.Alert("second", () => clicked.Add("second"));
         Assert.True(alert.activeInHierarchy);
         Assert.Equal("second", alert.transform.Find("AlertText").GetComponent<UILabel>().text);
         panel.transform.Find("AlertBtn").SendMessage("OnClick");

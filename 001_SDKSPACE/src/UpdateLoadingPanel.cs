@@ -247,7 +247,7 @@ public class UpdateLoadingPanel : MonoBehaviour
     GameObject alert;
     GameObject alertBtn;
     UILabel alertTxt;
-    public void Alter(string msg,System.Action callBack=null)
+    public void Alert(string msg,System.Action callBack=null)
     {
         alertTxt.text = msg;
 

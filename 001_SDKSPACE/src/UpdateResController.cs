@@ -81,6 +81,6 @@ public class UpdateResController : IUpdateInfo
     {
         Step(text + ": " + error);
         ApmManager.Inst.SendCode(code, error);
-        panel.Alter(message, () => panel.StartCoroutine(Run(panel)));
+        panel.Alert(message, () => panel.StartCoroutine(Run(panel)));
     }
 }
