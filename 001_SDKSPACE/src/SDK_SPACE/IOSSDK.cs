@@ -212,8 +212,7 @@ namespace SDK_SPACE
         /// </summary>
         public void GoToComment(bool review = false)
         {
-            string commentUrl;
-            commentUrl = "https://itunes.apple.com/cn/app/%E5%A4%A7%E5%9F%8E%E5%B0%8F%E5%85%B5/id1205784982?l=zh&ls=1&mt=8";
+            string commentUrl = "https://itunes.apple.com/cn/app/%E5%A4%A7%E5%9F%8E%E5%B0%8F%E5%85%B5/id1205784982?l=zh&ls=1&mt=8";
 
             if (review)
                 commentUrl = commentUrl + "&action=write-review";
